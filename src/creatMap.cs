@@ -73,7 +73,7 @@ public class creatMap : MonoBehaviour
         nowlv = PlayerPrefs.GetInt("nowlv");
         nowlv = Mathf.Clamp(nowlv, 0, lv);
 
-        txtLv.text = "Level " + nowlv;
+        txtLv.text = "Level " + (nowlv + 1);
         InstanceObject(listInfo[nowlv]);
     }
 
