@@ -15,6 +15,10 @@ public static class Host
 
     public static string Label => GameObject.Find("txtLv").GetComponent<Text>().text;
 
+    public static StartGame Menu => GameObject.Find("StartGame").GetComponent<StartGame>();
+
+    public static List<GameObject> Gems => GameObject.scene.FindAll(g => g.tag == "Gem");
+
     // The scene loader: builds the scene as its editor scene holds it, art as blank placeholders, then sends Awake.
     public static void Build(string scene)
     {
@@ -92,11 +96,19 @@ public static class Host
     // The ball touches the object: the host reports hits, there is no physics.
     public static void Touch(GameObject other) => Player.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
 
+    public static void Bounce(int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Player.SendMessage("OnCollisionEnter2D", new Collision2D());
+        }
+    }
+
     public static void Main()
     {
         Application.sceneLoader = Build;
         Application.LoadLevel("StartGame");
-        StartGame menu = GameObject.Find("StartGame").GetComponent<StartGame>();
+        StartGame menu = Menu;
         AudioSource music = menu.GetComponent<AudioSource>();
         Console.WriteLine($"Menu: level {Label}, sound image {menu.imgSound.sprite.name}");
         menu.SwitchSound();
@@ -115,7 +127,7 @@ public static class Host
         Console.WriteLine($"Release: line shown {line.activeSelf}, velocity {Player.GetComponent<Rigidbody2D>().velocity}");
 
         GameObject goal = GameObject.FindGameObjectWithTag("Goal");
-        GameObject.scene.FindAll(g => g.tag == "Gem").ForEach(Touch);
+        Gems.ForEach(Touch);
         Console.WriteLine($"Gems collected: goal sprite {goal.GetComponent<SpriteRenderer>().sprite.name}");
         Touch(goal);
         int stars = UIControll.uiControll.star.Count(s => s.gameObject.activeSelf);
@@ -125,10 +137,7 @@ public static class Host
         creatMap.creat.NextLevel();
         Frame();
         Console.WriteLine($"Next: {Label}, level saved {PlayerPrefs.GetInt("lv")}");
-        for (int i = 0; i < 10; i++)
-        {
-            Player.SendMessage("OnCollisionEnter2D", new Collision2D());
-        }
+        Bounce(10);
         Console.WriteLine($"Ten bounces: mission fail {GameObject.Find("missionFail") != null}, particles playing {Player.GetComponent<ParticleSystem>().isPlaying}");
 
         Frame(KeyCode.Escape);

@@ -16,11 +16,7 @@ public class GameTests
         AudioSource.played.Clear();
     }
 
-    static StartGame Menu => GameObject.Find("StartGame").GetComponent<StartGame>();
-
     static GameObject Goal => GameObject.FindGameObjectWithTag("Goal");
-
-    static List<GameObject> Gems => GameObject.scene.FindAll(g => g.tag == "Gem");
 
     static string[] Played => AudioSource.played.Select(c => c.name).ToArray();
 
@@ -35,17 +31,9 @@ public class GameTests
     static void Play(int lv = 0, int sound = 0)
     {
         OpenMenu(lv, sound);
-        Menu.VaoGame();
+        Host.Menu.VaoGame();
         Host.Frame();
         Host.Player.GetComponent<Rigidbody2D>().velocity = new Vector2(1f, 1f);
-    }
-
-    static void Bounce(int times)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            Host.Player.SendMessage("OnCollisionEnter2D", new Collision2D());
-        }
     }
 
     static void AssertStopped()
@@ -60,8 +48,8 @@ public class GameTests
         OpenMenu(4, 123);
 
         Assert.Equal("5", Host.Label);
-        Assert.Equal("SoundOff", Menu.imgSound.sprite.name);
-        Assert.False(Menu.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("SoundOff", Host.Menu.imgSound.sprite.name);
+        Assert.False(Host.Menu.GetComponent<AudioSource>().isPlaying);
         Assert.True(Advertisement.isInitialized);
     }
 
@@ -69,15 +57,15 @@ public class GameTests
     public void SwitchSoundTogglesTheMenuAndSilencesTheGame()
     {
         OpenMenu(0);
-        Menu.SwitchSound();
-        Assert.Equal(("SoundOff", false, 123), (Menu.imgSound.sprite.name, Menu.GetComponent<AudioSource>().isPlaying, PlayerPrefs.GetInt("sound")));
-        Menu.SwitchSound();
-        Assert.Equal(("SoundOn", true, 0), (Menu.imgSound.sprite.name, Menu.GetComponent<AudioSource>().isPlaying, PlayerPrefs.GetInt("sound")));
+        Host.Menu.SwitchSound();
+        Assert.Equal(("SoundOff", false, 123), (Host.Menu.imgSound.sprite.name, Host.Menu.GetComponent<AudioSource>().isPlaying, PlayerPrefs.GetInt("sound")));
+        Host.Menu.SwitchSound();
+        Assert.Equal(("SoundOn", true, 0), (Host.Menu.imgSound.sprite.name, Host.Menu.GetComponent<AudioSource>().isPlaying, PlayerPrefs.GetInt("sound")));
 
         Play(0, 123);
         Assert.False(SoundControll.sound.GetComponent<AudioSource>().enabled);
-        Host.Touch(Gems[0]);
-        Bounce(1);
+        Host.Touch(Host.Gems[0]);
+        Host.Bounce(1);
         Assert.Empty(Played);
     }
 
@@ -88,7 +76,7 @@ public class GameTests
         List<string> labels = new List<string>();
         foreach (string step in new[] { "next", "Prev", "Prev", "Prev", "next" })
         {
-            Menu.gameObject.SendMessage(step);
+            Host.Menu.gameObject.SendMessage(step);
             labels.Add(Host.Label);
         }
 
@@ -99,14 +87,14 @@ public class GameTests
     public void PlayBuildsTheChosenMapWithItsPositionsAndRotations()
     {
         OpenMenu(6);
-        Menu.Prev();
-        Menu.VaoGame();
+        Host.Menu.Prev();
+        Host.Menu.VaoGame();
 
         Assert.Equal(5, PlayerPrefs.GetInt("nowlv"));
         Assert.Equal("Level 6", Host.Label);
         Assert.Equal(new Vector3(-4.5f, -1.5f, 0f), Host.Player.transform.position);
         Assert.Equal(new Vector3(3.2f, 1.4f, 0f), Goal.transform.position);
-        Assert.Equal(new[] { new Vector3(-0.7f, 1f, 0f), new Vector3(3.2f, -0.6f, 0f), new Vector3(0f, -2f, 0f) }, Gems.Select(g => g.transform.position));
+        Assert.Equal(new[] { new Vector3(-0.7f, 1f, 0f), new Vector3(3.2f, -0.6f, 0f), new Vector3(0f, -2f, 0f) }, Host.Gems.Select(g => g.transform.position));
         Quaternion upright = Quaternion.Euler(new Vector3(0f, 0f, 90f));
         Assert.Equal(new[] { (new Vector3(-0.7f, 0f, 0f), upright), (new Vector3(3.3f, -1.82f, 0f), upright) },
             GameObject.scene.Where(g => g.name == "wall").Select(g => (g.transform.position, g.transform.rotation)));
@@ -116,7 +104,7 @@ public class GameTests
     public void RateOpensTheStorePage()
     {
         OpenMenu(0);
-        Menu.Rate5Star();
+        Host.Menu.Rate5Star();
 
         Assert.Equal("https://play.google.com/store/apps/details?id=com.example.shoottheball", Application.openedURL);
     }
@@ -153,7 +141,7 @@ public class GameTests
     public void GemHidesPlaysAndOpensTheGoal()
     {
         Play();
-        GameObject gem = Gems[0];
+        GameObject gem = Host.Gems[0];
         Host.Touch(gem);
 
         Assert.False(gem.activeSelf);
@@ -166,8 +154,8 @@ public class GameTests
     {
         Play();
         int shown = Advertisement.shown;
-        Host.Touch(Gems[0]);
-        Host.Touch(Gems[1]);
+        Host.Touch(Host.Gems[0]);
+        Host.Touch(Host.Gems[1]);
         Host.Touch(Goal);
 
         Assert.True(Goal.GetComponent<Animator>().enabled);
@@ -195,11 +183,11 @@ public class GameTests
     {
         Play();
         int shown = Advertisement.shown;
-        Bounce(9);
+        Host.Bounce(9);
         Assert.Null(GameObject.Find("missionFail"));
         Assert.Equal(Enumerable.Repeat("Collis", 9), Played);
 
-        Bounce(1);
+        Host.Bounce(1);
         AssertStopped();
         Assert.True(Host.Player.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(shown + 1, Advertisement.shown);
@@ -212,11 +200,11 @@ public class GameTests
         Advertisement.isSupported = false;
         Play();
         int shown = Advertisement.shown;
-        Host.Touch(Gems[0]);
+        Host.Touch(Host.Gems[0]);
         Host.Touch(Goal);
         Assert.NotNull(GameObject.Find("missionClear"));
 
-        Bounce(10);
+        Host.Bounce(10);
         Assert.NotNull(GameObject.Find("missionFail"));
         Assert.Equal(shown, Advertisement.shown);
     }
@@ -240,9 +228,9 @@ public class GameTests
     public void NextFromAnOlderLevelOnlyMovesOn()
     {
         OpenMenu(3);
-        Menu.Prev();
-        Menu.Prev();
-        Menu.VaoGame();
+        Host.Menu.Prev();
+        Host.Menu.Prev();
+        Host.Menu.VaoGame();
         creatMap.creat.NextLevel();
 
         Assert.Equal(("Level 3", 3), (Host.Label, PlayerPrefs.GetInt("lv")));
