@@ -5,7 +5,7 @@ public class Ball : MonoBehaviour
 	private Rigidbody2D rig;
     private Transform myTransform;
 	private GameObject line;
-    private ParticleSystem partical;
+    private ParticleSystem particle;
     private bool isPress;
     private Vector2 dir;
     private int countStar;
@@ -29,8 +29,8 @@ public class Ball : MonoBehaviour
         myTransform = transform;
         line = transform.GetChild(0).gameObject;
 
-        partical = GetComponent<ParticleSystem>();
-        partical.Stop();
+        particle = GetComponent<ParticleSystem>();
+        particle.Stop();
 
         dir = new Vector2();
     }
@@ -39,9 +39,9 @@ public class Ball : MonoBehaviour
     {
         if (isPress)
         {
-            Vector3 po = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            dir.x = myTransform.position.x - po.x;
-            dir.y = myTransform.position.y - po.y;
+            Vector3 mousePoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            dir.x = myTransform.position.x - mousePoint.x;
+            dir.y = myTransform.position.y - mousePoint.y;
             line.transform.right = dir;
         }
     }
@@ -96,7 +96,7 @@ public class Ball : MonoBehaviour
         {
             rig.velocity = Vector2.zero;
             GetComponent<SpriteRenderer>().enabled = false;
-            partical.Play();
+            particle.Play();
             UIControll.uiControll.ShowAdsFail();
         }
     }
