@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public enum Clip
 {
@@ -18,7 +17,7 @@ public class SoundControll : MonoBehaviour {
     public AudioClip Star;
     public AudioClip Collis;
 
-    private int stt;
+    private int soundSetting;
 
     private void Awake()
     {
@@ -27,8 +26,8 @@ public class SoundControll : MonoBehaviour {
             sound = this;
         }
 
-        stt = PlayerPrefs.GetInt("sound");
-        if (stt != 0)
+        soundSetting = PlayerPrefs.GetInt("sound");
+        if (soundSetting != 0)
         {
             GetComponent<AudioSource>().enabled = false;
         }
@@ -36,7 +35,7 @@ public class SoundControll : MonoBehaviour {
 
     public void PlaySound(Clip s)
     {
-        if (stt != 0)
+        if (soundSetting != 0)
         {
             return;
         }
