@@ -83,7 +83,7 @@ public class Ball : MonoBehaviour
             GetComponent<SpriteRenderer>().enabled = false;
 
             UIControll.uiControll.countStar = countStar;
-            UIControll.uiControll.ShowAdsMissionCLear();
+            UIControll.uiControll.ShowAdsMissionClear();
             SoundControll.sound.PlaySound(Clip.Hold);
         }
     }

@@ -28,7 +28,7 @@ public class UIControll : MonoBehaviour {
         }
     }
 
-    public void ShowAdsMissionCLear()
+    public void ShowAdsMissionClear()
     {
         if (Advertisement.isSupported && Advertisement.IsReady())
         {
